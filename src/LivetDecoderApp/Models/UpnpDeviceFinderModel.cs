@@ -111,6 +111,7 @@ namespace LivetDecoderApp.Models
                     {
                         if (val.UniqueDeviceName == bstrUDN)
                         {
+                            DeviceList.Remove(val);
                             break;
                         }
                     }

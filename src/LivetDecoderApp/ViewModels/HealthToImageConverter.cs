@@ -10,7 +10,8 @@ namespace LivetDecoderApp.ViewModels
     public class HealthToImageConverter : IValueConverter
     {
         /// <summary>
-        /// Maps a health string to a status icon. Only "good" and "bad" have images.
+        /// Maps a health string to a status icon. Only "good" and "bad" have images; any other
+        /// value, such as null before the first status or "---" after a failure, shows none.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -22,6 +23,8 @@ namespace LivetDecoderApp.ViewModels
                     break;
                 case "bad": url = "../Image/Warning.gif";
                     break;
+                default:
+                    return null;
             }
 
             BitmapImage myImage = new BitmapImage();

@@ -66,8 +66,12 @@ namespace LivetDecoderApp.ViewModels
             }
         }
 
+		/// <summary>
+		/// Called by the view once it has rendered: starts looking for decoders on the network.
+		/// </summary>
 		public void Initialize()
 		{
+            UpnpDeviceFinderModelData.FindAsync();
 		}
         
         /// <summary>

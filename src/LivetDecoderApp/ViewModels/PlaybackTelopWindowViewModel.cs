@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Windows;
@@ -290,7 +291,12 @@ namespace LivetDecoderApp.ViewModels
             string postData = string.Format("STOP windowID=ticker_1");
             var xmlConf = new XmlConf("DecoderApp", "Config");
             var PlayerList = xmlConf.GetAllTargets();
-            // SelectedDevice is used here without a null check, unlike in PlayTelop.
+            if (SelectedDevice == null)
+            {
+                Messenger.Raise(new Livet.Messaging.InformationMessage("ターゲットが選択されていません。", "Warning", "Information"));
+                NowProcessing = false;
+                return;
+            }
             Task.Factory.StartNew(() =>
             {
                 PostItem PI = new PostItem();
@@ -361,10 +367,9 @@ namespace LivetDecoderApp.ViewModels
             this.Repeat = (uint)window.Info.Telop_Repeat;
             this.TelopForeground = window.Info.Telop_Foreground;
             this.TelopBackground = window.Info.Telop_Background;
-            // This changes TypeName on the currently selected list entry instead of selecting a
-            // different entry, so that entry's value in the shared list changes.
-            this.SelectedRotateType.TypeName = (uint)window.Info.Telop_Rotate;
-            string type = "ledt";
+            // Selects the list entry with the preset's degrees.
+            this.SelectedRotateType = this.RotateTypeList.First(r => r.TypeName == (uint)window.Info.Telop_Rotate);
+            string type = "left";
             // Direction codes 0 to 3 follow the order of DirectionTypeList. Any other code leaves
             // the string set before the switch.
             switch (window.Info.Telop_Direction)
@@ -382,9 +387,8 @@ namespace LivetDecoderApp.ViewModels
                     type = "down";
                     break;
             }
-            // Like rotation, this overwrites the selected entry's text instead of choosing another
-            // list item.
-            this.SelectedDirectionType.TypeName = type;
+            // Like rotation, this selects the list entry with that direction.
+            this.SelectedDirectionType = this.DirectionTypeList.First(d => d.TypeName == type);
             this.FontSize = (uint)window.Info.Telop_FontSize;
         }
         #endregion

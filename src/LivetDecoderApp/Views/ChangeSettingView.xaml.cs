@@ -5,6 +5,7 @@ using VELROTOR.Util.HttpAccessor;
 using System.Net;
 using System.Windows;
 using Telerik.Windows.Controls;
+using Livet.Messaging.Windows;
 
 namespace LivetDecoderApp.Views
 {
@@ -26,6 +27,12 @@ namespace LivetDecoderApp.Views
 
             this.viewModel = viewModel;
             this.DataContext = this.viewModel;
+            // Save asks the window to close once the target is stored.
+            this.viewModel.Messenger.Raised += (sender, e) =>
+            {
+                if (e.Message is WindowActionMessage)
+                    Close();
+            };
             var GI = new GetItem();
             GI.IpAddress = IPAddress.Parse(viewModel.IpAddress);
             GI.RequestPath = "api/version_1_0/";
@@ -67,6 +74,16 @@ namespace LivetDecoderApp.Views
                 }
             };
             GI.RunAsync();
+        }
+
+        private void passwordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            this.viewModel.Password = passwordBox.Password;
+        }
+
+        private void buttonClose_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
         }
     }
 }

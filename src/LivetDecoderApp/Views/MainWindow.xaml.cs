@@ -21,5 +21,37 @@ namespace LivetDecoderApp.Views
             Telerik.Windows.Controls.StyleManager.ApplicationTheme = new Expression_DarkTheme();
             InitializeComponent();
         }
+
+        private MainWindowViewModel ViewModel
+        {
+            get { return (MainWindowViewModel)DataContext; }
+        }
+
+        /// <summary>
+        /// Starts the view model once the window has been drawn, as Livet views do.
+        /// </summary>
+        private void MainWindow_ContentRendered(object sender, System.EventArgs e)
+        {
+            ViewModel.Initialize();
+        }
+
+        private void listBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ViewModel.SelectUpnpDeviceCommand.Execute(listBox.SelectedItem as LivetDecoderApp.Models.UpnpDeviceModel);
+        }
+
+        /// <summary>
+        /// Only the user's click registers or releases a device; a check set by the list itself
+        /// does not.
+        /// </summary>
+        private void checkBox_Click(object sender, RoutedEventArgs e)
+        {
+            var checkBox = (CheckBox)sender;
+            var device = (LivetDecoderApp.Models.UpnpDeviceModel)checkBox.DataContext;
+            if (checkBox.IsChecked == true)
+                ViewModel.UseDeviceCommand.Execute(device);
+            else
+                ViewModel.UnUseDeviceCommand.Execute(device);
+        }
     }
 }

@@ -1,0 +1,8 @@
+using Livet;
+
+namespace LivetDecoderApp.Models
+{
+    public class Model : NotificationObject
+    {
+    }
+}
