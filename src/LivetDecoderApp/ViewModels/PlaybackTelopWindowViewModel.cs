@@ -181,7 +181,7 @@ namespace LivetDecoderApp.ViewModels
                     {
                         Livet.DispatcherHelper.UIDispatcher.BeginInvoke(new Action(() =>
                         {
-                            Log.Add(string.Format("{0} : Telop file transfer failed. ({1})", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, exp.Message));
+                            Log.Add(string.Format("{0} : Telop file transfer failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, exp.Message));
                         }));
                         return false;
                     }
