@@ -104,11 +104,35 @@ namespace LivetDecoderApp.Tests
             Assert.Equal(HttpStatusCode.OK, delete.StatusCode);
             Assert.False(File.Exists(Path.Combine(decoder.DataDirectory, "USB1", "Telop.txt")));
 
-            // A second delete finds nothing: the device's error description comes through.
-            var deleteAgain = new DeleteItem { IpAddress = IPAddress.Parse(Address), Password = "secret", RequestPath = "api/version_1_0/drives/USB1/Telop.txt" };
-            deleteAgain.RunSync();
-            Assert.IsType<WebException>(deleteAgain.Exception);
-            Assert.NotEmpty(deleteAgain.ErrorDescription);
+            // The same request run again finds nothing: the device's error description comes through.
+            delete.RunSync();
+            Assert.IsType<WebException>(delete.Exception);
+            Assert.NotEmpty(delete.ErrorDescription);
+            Assert.False(delete.IsRunning);
+        }
+
+        [Fact]
+        public void AFractionalTemperatureIsShown()
+        {
+            using (var device = new HttpListener())
+            {
+                device.Prefixes.Add("http://127.0.0.7:80/");
+                device.Start();
+                device.BeginGetContext(result =>
+                {
+                    HttpListenerResponse response = device.EndGetContext(result).Response;
+                    byte[] status = Encoding.UTF8.GetBytes("<status><temperature unit=\"C\">41.5</temperature></status>");
+                    response.OutputStream.Write(status, 0, status.Length);
+                    response.Close();
+                }, null);
+                new XmlConf("DecoderApp", "Config").AddTarget(new TargetInfo { HostName = "dec7", IpAddress = "127.0.0.7", Username = "admin", Password = "" });
+                var viewModel = new MainWindowViewModel();
+
+                viewModel.SelectUpnpDevice(viewModel.DeviceList[0]);
+                WaitFor(() => !viewModel.IsLoadStatusComp);
+
+                Assert.Equal("41.5 [C]", viewModel.Templature);
+            }
         }
 
         [Fact]

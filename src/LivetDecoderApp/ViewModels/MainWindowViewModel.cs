@@ -131,7 +131,7 @@ namespace LivetDecoderApp.ViewModels
             if (xmlNode != null && !string.IsNullOrEmpty(xmlNode.InnerText))
             {
                 XmlElement xmlElement = (XmlElement)xmlNode;
-                Templature = string.Format("{0} [{1}]", Convert.ToInt64(xmlElement.InnerText), xmlElement.GetAttribute("unit"));
+                Templature = string.Format("{0} [{1}]", xmlElement.InnerText, xmlElement.GetAttribute("unit"));
             }
 
             // RunningMode

@@ -147,7 +147,7 @@ namespace LivetDecoderApp.ViewModels
                     }
                     else
                     {
-                        this.Log.Add(string.Format("{0} : STOP command failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, PI.Exception.Message));
+                        this.Log.Add(string.Format("{0} : STOP command failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, PI.Exception != null ? PI.Exception.Message : PI.StatusCode.ToString()));
                     }
                 }));
                 // The result decides whether the next continuation copies the file. A failed STOP
@@ -162,9 +162,9 @@ namespace LivetDecoderApp.ViewModels
                 }
             }).ContinueWith<bool>(t =>
             {
-                // t.Result rethrows if the previous task faulted, for example when IPAddress.Parse
-                // rejects the address.
-                if (t.Result == true)
+                // A faulted STOP task, for example when IPAddress.Parse rejects the address, counts
+                // as a failed STOP.
+                if (!t.IsFaulted && t.Result == true)
                 {
                     FileTransfer Client = new FileTransfer();
                     try
@@ -191,7 +191,7 @@ namespace LivetDecoderApp.ViewModels
                     return false;
             }).ContinueWith(t =>
             {
-                if (t.Result == true)
+                if (!t.IsFaulted && t.Result == true)
                 {
                     // Foreground is sent as 0xRRGGBB without alpha. For example, Colors.Red
                     // becomes 0xFF0000.
@@ -224,12 +224,12 @@ namespace LivetDecoderApp.ViewModels
                         }
                         else
                         {
-                            this.Log.Add(string.Format("{0} : PLAY command failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, playPI.Exception.Message));
+                            this.Log.Add(string.Format("{0} : PLAY command failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, playPI.Exception != null ? playPI.Exception.Message : playPI.StatusCode.ToString()));
                         }
                     }));
                 }
-                // Runs whether or not PLAY was sent, so NowProcessing is always cleared when the
-                // chain ends without an exception.
+                // Runs whether or not PLAY was sent, so NowProcessing is cleared even after a failed
+                // or faulted step.
                 Livet.DispatcherHelper.UIDispatcher.BeginInvoke(new Action(() =>
                 {
                     Log.Add(string.Format("======PLAY process was completed.=====", DateTime.Now.ToLongTimeString()));
@@ -297,6 +297,8 @@ namespace LivetDecoderApp.ViewModels
                 NowProcessing = false;
                 return;
             }
+            // A faulted task, for example when IPAddress.Parse rejects the address, still clears
+            // NowProcessing through the continuation at the end.
             Task.Factory.StartNew(() =>
             {
                 PostItem PI = new PostItem();
@@ -316,13 +318,13 @@ namespace LivetDecoderApp.ViewModels
                     }
                     else
                     {
-                        this.Log.Add(string.Format("{0} : STOP command failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, PI.Exception.Message));
+                        this.Log.Add(string.Format("{0} : STOP command failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, PI.Exception != null ? PI.Exception.Message : PI.StatusCode.ToString()));
                     }
                     Log.Add(string.Format("======STOP process was completed.=====", DateTime.Now.ToLongTimeString()));
                     NowProcessing = false;
                 }));
 
-            });
+            }).ContinueWith(t => Livet.DispatcherHelper.UIDispatcher.BeginInvoke(new Action(() => NowProcessing = false)), TaskContinuationOptions.OnlyOnFaulted);
         }
         #endregion
 

@@ -49,6 +49,7 @@ namespace LivetDecoderApp.Views
         private void buttunClose_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;
+            this.Close();
         }
     }
 }
