@@ -123,6 +123,7 @@ namespace VELROTOR.Util.HttpAccessor
 
             //同期呼び出し
             OnDoWork(null, null);
+            Terminate();
         }
 
         /// <summary>
@@ -166,6 +167,10 @@ namespace VELROTOR.Util.HttpAccessor
         /// <param name="e"></param>
         private void OnDoWork(object sender, DoWorkEventArgs e)
         {
+            //前回の実行結果を消去
+            this.Exception = null;
+            this.StatusCode = 0;
+            this.ErrorDescription = string.Empty;
             try
             {
                 ConnectionProcess();
