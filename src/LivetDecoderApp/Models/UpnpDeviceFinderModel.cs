@@ -32,7 +32,7 @@ namespace LivetDecoderApp.Models
 
         public void FindAsync()
         {
-            int cookie = finder.CreateAsyncFind("upnp:rootdevice", 0, (IUPnPDeviceFinderCallback)this);
+            int cookie = finder.CreateAsyncFind("upnp:rootdevice", 0, this);
             finder.StartAsyncFind(cookie);
         }
 
@@ -53,8 +53,7 @@ namespace LivetDecoderApp.Models
                     {
                         foreach (UpnpDeviceModel dev in DeviceList)
                         {
-                            string mac = dev.MacAddress;
-                            if (macAddr == mac)
+                            if (macAddr == dev.MacAddress)
                             {
                                 alreadyAdded = true;
                                 break;
@@ -81,12 +80,12 @@ namespace LivetDecoderApp.Models
                     newObj.MacAddress = macAddr;
 
                     XmlConf cfg = new XmlConf("DecoderApp", "Config");
-                    TargetInfo wk = cfg.GetTarget(newObj.FriendlyName);
-                    if (wk != null)
+                    TargetInfo target = cfg.GetTarget(newObj.FriendlyName);
+                    if (target != null)
                     {
-                        newObj.IsUse = wk.IsUse;
-                        wk.IpAddress = newObj.IpAddress;
-                        cfg.UpdateTarget(wk);
+                        newObj.IsUse = target.IsUse;
+                        target.IpAddress = newObj.IpAddress;
+                        cfg.UpdateTarget(target);
                     }
 
                     lock (syncObj)
