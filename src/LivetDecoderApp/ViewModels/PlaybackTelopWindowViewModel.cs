@@ -129,7 +129,7 @@ namespace LivetDecoderApp.ViewModels
             {
                 // Any overlay already running in ticker_1 is stopped first, so PLAY starts on an
                 // empty window.
-                string stopPostData = string.Format("STOP windowID=ticker_1");
+                string stopPostData = "STOP windowID=ticker_1";
 
                 PostItem PI = new PostItem();
                 PI.IpAddress = IPAddress.Parse(SelectedDevice.IpAddress);
@@ -195,10 +195,10 @@ namespace LivetDecoderApp.ViewModels
                 {
                     // Foreground is sent as 0xRRGGBB without alpha. For example, Colors.Red
                     // becomes 0xFF0000.
-                    string fgColor = string.Format("0x{0:X2}{1:X2}{2:X2}", System.Convert.ToInt32(this.TelopForeground.R), System.Convert.ToInt32(this.TelopForeground.G), System.Convert.ToInt32(this.TelopForeground.B));
+                    string fgColor = string.Format("0x{0:X2}{1:X2}{2:X2}", this.TelopForeground.R, this.TelopForeground.G, this.TelopForeground.B);
                     // Background keeps alpha as 0xAARRGGBB. For example, half-transparent black
                     // (A=128) becomes 0x80000000.
-                    string bgColor = string.Format("0x{0:X2}{1:X2}{2:X2}{3:X2}", System.Convert.ToInt32(this.TelopBackground.A), System.Convert.ToInt32(this.TelopBackground.R), System.Convert.ToInt32(this.TelopBackground.G), System.Convert.ToInt32(this.TelopBackground.B));
+                    string bgColor = string.Format("0x{0:X2}{1:X2}{2:X2}{3:X2}", this.TelopBackground.A, this.TelopBackground.R, this.TelopBackground.G, this.TelopBackground.B);
 
                     // A drive named HDD is addressed as internal_HDD in the URL, and other drive
                     // names are used as they are.
@@ -232,7 +232,7 @@ namespace LivetDecoderApp.ViewModels
                 // or faulted step.
                 Livet.DispatcherHelper.UIDispatcher.BeginInvoke(new Action(() =>
                 {
-                    Log.Add(string.Format("======PLAY process was completed.=====", DateTime.Now.ToLongTimeString()));
+                    Log.Add("======PLAY process was completed.=====");
                     NowProcessing = false;
                 }));
             });
@@ -288,9 +288,7 @@ namespace LivetDecoderApp.ViewModels
             this.Log.Clear();
             this.Log.Add("Start Clear process...");
 
-            string postData = string.Format("STOP windowID=ticker_1");
-            var xmlConf = new XmlConf("DecoderApp", "Config");
-            var PlayerList = xmlConf.GetAllTargets();
+            string postData = "STOP windowID=ticker_1";
             if (SelectedDevice == null)
             {
                 Messenger.Raise(new Livet.Messaging.InformationMessage("ターゲットが選択されていません。", "Warning", "Information"));
@@ -320,7 +318,7 @@ namespace LivetDecoderApp.ViewModels
                     {
                         this.Log.Add(string.Format("{0} : STOP command failed. ({1}) : {2}", DateTime.Now.ToLongTimeString(), SelectedDevice.HostName, PI.Exception != null ? PI.Exception.Message : PI.StatusCode.ToString()));
                     }
-                    Log.Add(string.Format("======STOP process was completed.=====", DateTime.Now.ToLongTimeString()));
+                    Log.Add("======STOP process was completed.=====");
                     NowProcessing = false;
                 }));
 
@@ -451,7 +449,7 @@ namespace LivetDecoderApp.ViewModels
             preset.Telop_Direction = direction;
             preset.Telop_FontSize = (int)this.FontSize;
             var window = new SavePresetTelopWindow(preset);
-            var result = window.ShowDialog();
+            window.ShowDialog();
         }
         #endregion
 
@@ -687,7 +685,7 @@ namespace LivetDecoderApp.ViewModels
         }
 
         /// <summary>
-        /// Read once from XmlConf in the constructor. StopTelop reads the config again separately.
+        /// Read once from XmlConf in the constructor.
         /// </summary>
         private List<TargetInfo> _DeviceList;
 
