@@ -49,9 +49,9 @@ namespace LivetDecoderApp.ViewModels
         private void ReloadTargetList()
         {
             DeviceList.Clear();
-            XmlConf XmlConf = new XmlConf("DecoderApp", "Config");
+            XmlConf xmlConf = new XmlConf("DecoderApp", "Config");
 
-            List<TargetInfo> targets = XmlConf.GetAllTargets();
+            List<TargetInfo> targets = xmlConf.GetAllTargets();
 
             if (targets != null)
             {
@@ -287,8 +287,8 @@ namespace LivetDecoderApp.ViewModels
             UpnpDeviceModel deleteTargetData = parameter as UpnpDeviceModel;
             if (deleteTargetData != null && !string.IsNullOrEmpty(deleteTargetData.IpAddress))
             {
-                XmlConf XmlConf = new XmlConf("DecoderApp", "Config");
-                XmlConf.DeleteTarget(deleteTargetData.IpAddress);
+                XmlConf xmlConf = new XmlConf("DecoderApp", "Config");
+                xmlConf.DeleteTarget(deleteTargetData.IpAddress);
             }
 
             // ターゲットアップデート
@@ -358,10 +358,10 @@ namespace LivetDecoderApp.ViewModels
             if (parameter == null || IsLoadStatusComp == true)
                 return;
 
-            XmlConf XmlConf = new XmlConf("DecoderApp", "Config");
+            XmlConf xmlConf = new XmlConf("DecoderApp", "Config");
             // Credentials are looked up by FriendlyName, which ReloadTargetList fills from the
             // host name.
-            TargetInfo target = XmlConf.GetTarget(parameter.FriendlyName);
+            TargetInfo target = xmlConf.GetTarget(parameter.FriendlyName);
 
             VELROTOR.Util.HttpAccessor.GetItem item = new VELROTOR.Util.HttpAccessor.GetItem();
 
@@ -465,8 +465,8 @@ namespace LivetDecoderApp.ViewModels
             targetInfo.IsUse = false;
             targetInfo.HostName = parameter.FriendlyName;
 
-            XmlConf XmlConf = new XmlConf("DecoderApp", "Config");
-            XmlConf.UpdateTarget(targetInfo);
+            XmlConf xmlConf = new XmlConf("DecoderApp", "Config");
+            xmlConf.UpdateTarget(targetInfo);
         }
 
 

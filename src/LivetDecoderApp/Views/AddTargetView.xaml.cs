@@ -30,11 +30,11 @@ namespace LivetDecoderApp.Views
             targetInfo.Username = "admin";
 
             //Configファイルに記録する
-            VELROTOR.Util.XmlConf x = new VELROTOR.Util.XmlConf("DecoderApp", "Config");
-            VELROTOR.Util.TargetInfo target = x.GetTarget( targetInfo.IpAddress);
+            VELROTOR.Util.XmlConf xmlConf = new VELROTOR.Util.XmlConf("DecoderApp", "Config");
+            VELROTOR.Util.TargetInfo target = xmlConf.GetTarget( targetInfo.IpAddress);
             if (target == null)//存在しない場合のみ追加する
             {
-                x.AddTarget(targetInfo);
+                xmlConf.AddTarget(targetInfo);
             }
             else
             {
