@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-
 namespace VELROTOR.Util.HttpAccessor
 {
     using System;
