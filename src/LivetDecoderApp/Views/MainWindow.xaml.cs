@@ -1,6 +1,7 @@
 using VELROTOR.Util;
 using System.Windows;
 using System.Windows.Controls;
+using LivetDecoderApp.Models;
 using LivetDecoderApp.ViewModels;
 using Livet.Messaging;
 using Livet.Messaging.Windows;
@@ -37,7 +38,7 @@ namespace LivetDecoderApp.Views
 
         private void listBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ViewModel.SelectUpnpDeviceCommand.Execute(listBox.SelectedItem as LivetDecoderApp.Models.UpnpDeviceModel);
+            ViewModel.SelectUpnpDeviceCommand.Execute(listBox.SelectedItem as UpnpDeviceModel);
         }
 
         /// <summary>
@@ -47,7 +48,7 @@ namespace LivetDecoderApp.Views
         private void checkBox_Click(object sender, RoutedEventArgs e)
         {
             var checkBox = (CheckBox)sender;
-            var device = (LivetDecoderApp.Models.UpnpDeviceModel)checkBox.DataContext;
+            var device = (UpnpDeviceModel)checkBox.DataContext;
             if (checkBox.IsChecked == true)
                 ViewModel.UseDeviceCommand.Execute(device);
             else
